@@ -124,10 +124,3 @@ namespace UnityEngine
         public static T Load<T>(string path) => default;
     }
 }
-
-namespace UnityEngine.SceneManagement
-{
-    public static class SceneManager
-    {
-    }
-}
